@@ -1,0 +1,29 @@
+using UnityEngine;
+using System;
+using Boo.Lang.Runtime;
+using UnityScript.Lang;
+
+[System.Serializable]
+public class GameWinner : MonoBehaviour
+{
+	public GameWinner ()
+	{
+	}
+	public virtual	void OnTriggerEnter (Collider aCollider)
+	{
+	  PlayerGameLogic player = aCollider.GetComponent(typeof(PlayerGameLogic)) as PlayerGameLogic;
+	  if (player) {
+		// player wins!
+	  TextSpawner deathText = aCollider.GetComponent(typeof(TextSpawner)) as TextSpawner;
+	  deathText.DisplayText("victory!");
+
+		// Winning reuses the player's death sequence, started on the player so it outlives this
+		// trigger.
+		player.StartCoroutine(player.OnDeath());
+	  }
+	}
+
+	public virtual void Main ()
+	{
+	}
+}

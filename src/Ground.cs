@@ -1,0 +1,17 @@
+using UnityEngine;
+using System;
+using Boo.Lang.Runtime;
+using UnityScript.Lang;
+
+[System.Serializable]
+public class Ground : MonoBehaviour
+{
+	/// <summary>
+	/// Nothing here reads isStatic; GroundDetector only checks that the component is present.
+	/// </summary>
+	public bool isStatic = true;
+
+	public virtual void Main ()
+	{
+	}
+}

@@ -1,0 +1,37 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class PlayerTriggeredSpawner : MonoBehaviour {
+	public float detectionRadius;
+
+	public GameObject spawnEffects;
+
+	public GameObject spawnedObject;
+
+	public PlayerTriggeredSpawner() {
+		detectionRadius = 30;
+	}
+
+	public virtual void FixedUpdate() {
+		Collider[] objsInRadius = Physics.OverlapSphere(transform.position, detectionRadius);
+		foreach (Collider c in objsInRadius) {
+			PlayerGameLogic logic = (PlayerGameLogic) c.GetComponent(typeof(PlayerGameLogic));
+			// The break matters only for this loop, since Spawn destroys the object at the end of
+			// the frame.
+			if ((bool) logic) {
+				Spawn();
+				break;
+			}
+		}
+	}
+
+	public virtual void Spawn() {
+		Instantiate(spawnEffects, transform.position, Quaternion.identity);
+		Instantiate(spawnedObject, transform.position, Quaternion.identity);
+		Destroy(gameObject);
+	}
+
+	public virtual void Main() {
+	}
+}
