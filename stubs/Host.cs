@@ -32,6 +32,7 @@ namespace UnityEngine
 
 		public static void RunFrame ()
 		{
+			frame++;
 			List<MonoBehaviour> theNew;
 			while ((theNew = All<MonoBehaviour>().FindAll(aBehaviour => !aBehaviour.started)).Count > 0)
 				foreach (MonoBehaviour aBehaviour in theNew)
@@ -55,7 +56,6 @@ namespace UnityEngine
 			doomed.Clear();
 			down.Clear();
 			click = null;
-			frame++;
 			Load();
 		}
 
