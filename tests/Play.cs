@@ -1,0 +1,33 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the level through the start and plays typed commands, returning what it printed.
+/// </summary>
+public static class Play
+{
+	public static string Lines (params string[] aLines)
+	{
+		GameManager.Singleton().Reset();
+		Program.Start();
+		return More(aLines);
+	}
+
+	public static string More (params string[] aLines)
+	{
+		StringWriter theOutput = new StringWriter();
+		Console.SetOut(theOutput);
+		foreach (string aLine in aLines)
+			Program.Play(aLine);
+		return theOutput.ToString();
+	}
+
+	public static T Find<T> () where T : Component
+	{
+		return (T)UnityEngine.Object.FindObjectsOfType(typeof(T))[0];
+	}
+}
