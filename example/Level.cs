@@ -162,9 +162,9 @@ public static class Level
 		punchPrefab = Melee("punch", FightingStyle.eShotty);
 		kickPrefab = Melee("kick", FightingStyle.eLaser);
 		shottySuperPrefab = Effect("shotgun-super", 1);
-		shottySuperPrefab.AddComponent<Nuker>();
+		shottySuperPrefab.AddComponent<Nuker>().nukeDelay = 0.4f;
 		laserSuperPrefab = Effect("laser-super", 1);
-		laserSuperPrefab.AddComponent<Nuker>();
+		laserSuperPrefab.AddComponent<Nuker>().nukeDelay = 0.4f;
 
 		Projectile theEnemyShot = Shot("enemy-shot", Team.eMonster, 1);
 		enemyPrefabs = new[] {Enemy("shotgun-enemy", FightingStyle.eShotty, false, theEnemyShot), Enemy("laser-enemy", FightingStyle.eLaser, false, theEnemyShot),

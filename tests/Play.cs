@@ -28,6 +28,16 @@ public static class Play
 
 	public static T Find<T> () where T : Component
 	{
-		return (T)UnityEngine.Object.FindObjectsOfType(typeof(T))[0];
+		return All<T>()[0];
+	}
+
+	public static T[] All<T> () where T : Component
+	{
+		return Array.ConvertAll(UnityEngine.Object.FindObjectsOfType(typeof(T)), aFound => (T)aFound);
+	}
+
+	public static int Count (string aName)
+	{
+		return Array.FindAll(All<Transform>(), aFound => aFound.gameObject.name == aName).Length;
 	}
 }
