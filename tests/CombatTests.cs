@@ -41,18 +41,9 @@ public class CombatTests
 
 public class MeleeAndKillTests
 {
-	public static readonly Color orange = new Color(255f / 255, 197f / 255, 38f / 255, 1);
-	public static readonly Color blue = new Color(86f / 255, 141f / 255, 255f / 255, 1);
-
 	static PlayerActionController Actions ()
 	{
 		return Play.Find<PlayerActionController>();
-	}
-
-	static void Kill (FightingStyle aStyle)
-	{
-		PlayerGameLogic theLogic = Play.Find<PlayerGameLogic>();
-		theLogic.StartCoroutine(theLogic.StyleColorChangerDied(aStyle));
 	}
 
 	[Fact]
@@ -66,7 +57,7 @@ public class MeleeAndKillTests
 		Play.More("10", "1 melee", "12");
 		Assert.Equal(2, Play.Count("hit-effect(Clone)"));
 		Assert.Equal(70, theEnemy.Health());
-		Assert.Equal(blue, theEnemy.GetComponent<StyleColorChanger>().StyleColor());
+		Assert.Equal(Play.blue, theEnemy.GetComponent<StyleColorChanger>().StyleColor());
 		Assert.NotEqual(Quaternion.identity, theEnemy.transform.rotation);
 		Play.More("30");
 		Assert.Equal(15, Play.Find<PlayerGameLogic>().transform.position.x, 0);
@@ -83,7 +74,7 @@ public class MeleeAndKillTests
 		Play.Lines("1 aim 600 215", "20", "1 fire", "30");
 		string theOutput = Play.More("1 fire", "25");
 		Assert.Empty(Play.All<EnemyHealthHandler>());
-		Assert.Equal(orange, Play.Find<MaterialsColorChanger>().changedRenderers[0].material.color);
+		Assert.Equal(Play.orange, Play.Find<MaterialsColorChanger>().changedRenderers[0].material.color);
 		theOutput += Play.More("30");
 		Assert.Contains("text: SHOT GUN DO", theOutput);
 		Assert.Contains("text: combo + 1!", theOutput);
@@ -93,7 +84,7 @@ public class MeleeAndKillTests
 		Assert.Equal(Actions().shirtMaterials[1].color, Actions().shirtObject.renderer.material.color);
 		Assert.Equal(Actions().mulletMaterials[1].color, Actions().mulletObject.renderer.material.color);
 
-		Kill(FightingStyle.eLaser);
+		Play.Kill(FightingStyle.eLaser);
 		theOutput = Play.More("20");
 		Assert.Contains("text: LASER FU", theOutput);
 		Assert.Contains("text: combo broken!", theOutput);
@@ -107,7 +98,7 @@ public class MeleeAndKillTests
 		Damageable theHealth = Play.Find<PlayerGameLogic>().GetComponent<Damageable>();
 		Assert.DoesNotContain("health restored!", Play.More("1 super", "1"));
 		for (int i = 0; i < 6; i++)
-			Kill(FightingStyle.eShotty);
+			Play.Kill(FightingStyle.eShotty);
 		theHealth.TakeDamage(2, Vector3.zero);
 		Play.More("60");
 		string theOutput = Play.More("1 super", "10");

@@ -3,11 +3,6 @@ using Xunit;
 
 public class EnemyTests
 {
-	static Transform Player ()
-	{
-		return Play.Find<PlayerGameLogic>().transform;
-	}
-
 	static Animation Model (Component aEnemy)
 	{
 		return aEnemy.GetComponent<EnemyLook>().enemyModel.GetComponent<Animation>();
@@ -95,7 +90,7 @@ public class EnemyTests
 		Assert.Equal(1, Model(theEnemy)["look-forward"].weight, 1);
 		Play.More("1 jump", "12");
 		Assert.True(Model(theEnemy)["look-up"].weight > 0.1f);
-		Player().position = new Vector3(25, 0, 0);
+		Play.Player().position = new Vector3(25, 0, 0);
 		Play.More("60");
 		Assert.True(theEnemy.enemyModel.transform.TransformDirection(new Vector3(0, 0, 1)).x > 0.5f);
 	}
@@ -112,7 +107,7 @@ public class EnemyTests
 		Assert.Equal(0, Play.Count("enemy-shot(Clone)"));
 		Play.More("1");
 		Projectile theShot = Play.Find<Projectile>();
-		Vector3 theAim = Player().position + new Vector3(0, 2, 0) - theShot.transform.position;
+		Vector3 theAim = Play.Player().position + new Vector3(0, 2, 0) - theShot.transform.position;
 		Assert.Equal(0, (theShot.rigidbody.velocity.normalized - theAim.normalized).magnitude, 3);
 		Assert.True(Model(theEnemy)["attack-idle"].enabled);
 		Play.More("99");

@@ -3,16 +3,10 @@ using Xunit;
 
 public class GameFlowTests
 {
-	static Transform Player ()
-	{
-		return Play.Find<PlayerGameLogic>().transform;
-	}
-
 	static void KillsScoringAbove (int aScore)
 	{
-		PlayerGameLogic theLogic = Play.Find<PlayerGameLogic>();
-		while (theLogic.Score() <= aScore)
-			theLogic.StartCoroutine(theLogic.StyleColorChangerDied(FightingStyle.eShotty));
+		while (Play.Find<PlayerGameLogic>().Score() <= aScore)
+			Play.Kill(FightingStyle.eShotty);
 	}
 
 	[Fact]
@@ -20,7 +14,7 @@ public class GameFlowTests
 	{
 		Play.Lines("1");
 		KillsScoringAbove(100);
-		Damageable theHealth = Player().GetComponent<Damageable>();
+		Damageable theHealth = Play.Player().GetComponent<Damageable>();
 		string theOutput = "";
 		while (theHealth.Health() == 5)
 			theOutput += Play.More("1");
@@ -36,13 +30,13 @@ public class GameFlowTests
 	{
 		Play.Lines("1");
 		int theHigh = GameManager.Singleton().HighScore();
-		Player().GetComponent<Damageable>().TakeDamage(5, Vector3.zero);
+		Play.Player().GetComponent<Damageable>().TakeDamage(5, Vector3.zero);
 		string theOutput = Play.More("1");
 		Assert.Contains("text: GAME OVER", theOutput);
 		Assert.Equal(1, Play.Count("player-death(Clone)"));
-		Assert.Equal(Vector3.zero, Player().localScale);
+		Assert.Equal(Vector3.zero, Play.Player().localScale);
 		Play.More("50 right");
-		Assert.Equal(0, Player().position.x);
+		Assert.Equal(0, Play.Player().position.x);
 		Assert.DoesNotContain("YOUR SCORE", theOutput);
 		theOutput = Play.More("50");
 		Assert.Contains("hud: YOUR SCORE: 0 | HIGH SCORE: " + theHigh + " | [Try Again]", theOutput);
@@ -50,7 +44,7 @@ public class GameFlowTests
 		Play.Lines("1");
 		KillsScoringAbove(theHigh);
 		int theScore = Play.Find<PlayerGameLogic>().Score();
-		Player().GetComponent<Damageable>().TakeDamage(5, Vector3.zero);
+		Play.Player().GetComponent<Damageable>().TakeDamage(5, Vector3.zero);
 		Assert.Contains("hud: NEW HIGH SCORE! | " + theScore + " | [Try Again]", Play.More("101"));
 		Assert.Contains("text: High Score: " + theScore, Play.Lines("1"));
 	}
@@ -59,7 +53,7 @@ public class GameFlowTests
 	public void TryAgainReloadsTheLevel ()
 	{
 		Play.Lines("50 right");
-		Player().GetComponent<Damageable>().TakeDamage(5, Vector3.zero);
+		Play.Player().GetComponent<Damageable>().TakeDamage(5, Vector3.zero);
 		Play.More("101");
 		string theOutput = Play.More("1 click Try Again", "1");
 		Assert.Contains("hud:  | SCORE:0 |  health:OOOOO | COMBO X1 | 0% |  0% ", theOutput);
@@ -71,7 +65,7 @@ public class GameFlowTests
 	public void GoalWinsTheGame ()
 	{
 		Play.Lines("1");
-		Player().position = new Vector3(295, 0, 0);
+		Play.Player().position = new Vector3(295, 0, 0);
 		string theOutput = Play.More("40 right");
 		Assert.Contains("text: victory!", theOutput);
 		Assert.DoesNotContain("SCORE: 0", theOutput);

@@ -10,6 +10,9 @@ using Xunit;
 /// </summary>
 public static class Play
 {
+	public static readonly Color orange = new Color(255f / 255, 197f / 255, 38f / 255, 1);
+	public static readonly Color blue = new Color(86f / 255, 141f / 255, 255f / 255, 1);
+
 	public static string Lines (params string[] aLines)
 	{
 		GameManager.Singleton().Reset();
@@ -34,6 +37,17 @@ public static class Play
 	public static T[] All<T> () where T : Component
 	{
 		return Array.ConvertAll(UnityEngine.Object.FindObjectsOfType(typeof(T)), aFound => (T)aFound);
+	}
+
+	public static Transform Player ()
+	{
+		return Find<PlayerGameLogic>().transform;
+	}
+
+	public static void Kill (FightingStyle aStyle)
+	{
+		PlayerGameLogic theLogic = Find<PlayerGameLogic>();
+		theLogic.StartCoroutine(theLogic.StyleColorChangerDied(aStyle));
 	}
 
 	public static int Count (string aName)

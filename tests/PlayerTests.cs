@@ -5,11 +5,6 @@ using Xunit;
 
 public class PlayerTests
 {
-	static Transform Player ()
-	{
-		return Play.Find<PlayerGameLogic>().transform;
-	}
-
 	static GameObject Model ()
 	{
 		return Play.Find<PlayerAnimation>().playerModel;
@@ -27,12 +22,12 @@ public class PlayerTests
 	public void RunMovesAtMovementSpeedWithRunAndIdleClips ()
 	{
 		Play.Lines("50 right");
-		Assert.Equal(5, Player().position.x, 1);
-		Assert.Equal(0, Player().position.y, 1);
-		Assert.Equal(0, Player().position.z);
+		Assert.Equal(5, Play.Player().position.x, 1);
+		Assert.Equal(0, Play.Player().position.y, 1);
+		Assert.Equal(0, Play.Player().position.z);
 		Assert.True(Model().GetComponent<Animation>().IsPlaying("run"));
 		Play.More("50 left", "1");
-		Assert.Equal(0, Player().position.x, 1);
+		Assert.Equal(0, Play.Player().position.x, 1);
 		Assert.True(Model().GetComponent<Animation>().IsPlaying("idle"));
 		Assert.False(Model().GetComponent<Animation>().IsPlaying("run"));
 	}
@@ -40,11 +35,11 @@ public class PlayerTests
 	static float Peak (string aJump)
 	{
 		Play.More(aJump);
-		float thePeak = Player().position.y;
+		float thePeak = Play.Player().position.y;
 		for (int i = 0; i < 60; i++)
 		{
 			Play.More("1");
-			thePeak = Math.Max(thePeak, Player().position.y);
+			thePeak = Math.Max(thePeak, Play.Player().position.y);
 		}
 		return thePeak;
 	}
@@ -52,10 +47,16 @@ public class PlayerTests
 	[Fact]
 	public void JumpOnlyFromTheGround ()
 	{
-		Play.Lines("1");
+		Play.Lines("1", "1 jump");
+		Animation theAnimation = Model().GetComponent<Animation>();
+		Assert.True(theAnimation.IsPlaying("jump"));
+		Play.More("16");
+		Assert.True(theAnimation.IsPlaying("fall"));
+		Play.More("60");
+		Assert.True(theAnimation.IsPlaying("idle"));
 		float thePeak = Peak("1 jump");
 		Assert.True(thePeak > 2);
-		Assert.Equal(0, Player().position.y, 2);
+		Assert.Equal(0, Play.Player().position.y, 2);
 		Assert.Equal(thePeak, Peak("1 up"), 2);
 		Play.More("1 jump", "8");
 		Assert.Equal(thePeak, Peak("1 jump"), 2);
@@ -110,7 +111,7 @@ public class PlayerTests
 		Play.More("20 right");
 		Assert.InRange(theCamera.position.y, 3, 5.9f);
 		Play.More("180 right");
-		Assert.InRange(theCamera.position.x, Player().position.x - 2, Player().position.x - 0.1f);
+		Assert.InRange(theCamera.position.x, Play.Player().position.x - 2, Play.Player().position.x - 0.1f);
 		Assert.Equal(6, theCamera.position.y, 2);
 	}
 
@@ -119,7 +120,7 @@ public class PlayerTests
 	{
 		Assert.Contains(" quit", Play.Lines("1", "1 esc"));
 		Play.Lines("1");
-		Player().GetComponent<Damageable>().TakeDamage(5, Vector3.zero);
+		Play.Player().GetComponent<Damageable>().TakeDamage(5, Vector3.zero);
 		Assert.True(Play.Find<PlayerHealthHandler>().IsDead());
 		Assert.Contains(" quit", Play.More("1 esc"));
 	}

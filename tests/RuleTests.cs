@@ -3,12 +3,6 @@ using Xunit;
 
 public class RuleTests
 {
-	static void Kill (FightingStyle aStyle)
-	{
-		PlayerGameLogic theLogic = Play.Find<PlayerGameLogic>();
-		theLogic.StartCoroutine(theLogic.StyleColorChangerDied(aStyle));
-	}
-
 	[Fact]
 	public void StyleChangerDiedFollowsTheFoesStyle ()
 	{
@@ -30,7 +24,7 @@ public class RuleTests
 		}
 
 		for (int i = 0; i < 6; i++)
-			Kill(FightingStyle.eShotty);
+			Play.Kill(FightingStyle.eShotty);
 		Play.More("1 super");
 		Assert.True(theActions.IsFiringSuper());
 		Assert.False(theActions.StyleColorChangerDied(FightingStyle.eLaser));
@@ -45,20 +39,20 @@ public class RuleTests
 		int[] theScores = {50, 150, 300, 500, 750, 1000, 1250};
 		foreach (int aScore in theScores)
 		{
-			Kill(FightingStyle.eShotty);
+			Play.Kill(FightingStyle.eShotty);
 			Assert.Equal(aScore, theLogic.Score());
 		}
 		Assert.Equal("COMBO X5 (MAX)", theLogic.ComboString());
 		Assert.Equal(125, theLogic.PercentForStyle(FightingStyle.eShotty));
 		Assert.Contains("text: SUPER CHARGED! PRESS E!", Play.More("40"));
 
-		Kill(FightingStyle.eLaser);
+		Play.Kill(FightingStyle.eLaser);
 		Assert.Equal("COMBO X4", theLogic.ComboString());
 		Assert.Equal(25, theLogic.PercentForStyle(FightingStyle.eLaser));
 		for (int i = 0; i < 5; i++)
 			theLogic.PlayerDamaged();
 		Assert.Equal("COMBO X1", theLogic.ComboString());
-		Kill(FightingStyle.eShotty);
+		Play.Kill(FightingStyle.eShotty);
 		Assert.Equal("COMBO X1", theLogic.ComboString());
 		Assert.Equal(1550, theLogic.Score());
 
@@ -75,7 +69,7 @@ public class RuleTests
 		Play.More("1");
 		StyleColorChanger theChanger = System.Array.Find(Play.All<StyleColorChanger>(), aChanger => aChanger.gameObject.name == "plain-enemy(Clone)");
 		FightingStyle[] theHits = {FightingStyle.eLaser, FightingStyle.eLaser, FightingStyle.eNone, FightingStyle.eShotty};
-		Color[] theColors = {MeleeAndKillTests.blue, MeleeAndKillTests.orange, MeleeAndKillTests.blue, MeleeAndKillTests.orange};
+		Color[] theColors = {Play.blue, Play.orange, Play.blue, Play.orange};
 		for (int i = 0; i < theHits.Length; i++)
 		{
 			theChanger.HitByStyle(theHits[i]);
