@@ -33,13 +33,7 @@ namespace UnityEngine
 		public static void RunFrame ()
 		{
 			frame++;
-			List<MonoBehaviour> theNew;
-			while ((theNew = All<MonoBehaviour>().FindAll(aBehaviour => !aBehaviour.started)).Count > 0)
-				foreach (MonoBehaviour aBehaviour in theNew)
-				{
-					aBehaviour.started = true;
-					Send(aBehaviour, "Start", null);
-				}
+			StartNew();
 			SendAll("FixedUpdate");
 			Physics.Step();
 			SendAll("Update");
@@ -68,6 +62,18 @@ namespace UnityEngine
 			int theLevel = level;
 			level = -1;
 			levels[theLevel]();
+			StartNew();
+		}
+
+		static void StartNew ()
+		{
+			List<MonoBehaviour> theNew;
+			while ((theNew = All<MonoBehaviour>().FindAll(aBehaviour => !aBehaviour.started)).Count > 0)
+				foreach (MonoBehaviour aBehaviour in theNew)
+				{
+					aBehaviour.started = true;
+					Send(aBehaviour, "Start", null);
+				}
 		}
 
 		internal static List<T> All<T> () where T : Component
