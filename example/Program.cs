@@ -129,7 +129,13 @@ public static class Program
 
 	static string Point (Vector3 aPoint)
 	{
-		return "(" + aPoint.x.ToString("F2") + ", " + aPoint.y.ToString("F2") + ")";
+		return "(" + Coordinate(aPoint.x) + ", " + Coordinate(aPoint.y) + ")";
+	}
+
+	static string Coordinate (float aValue)
+	{
+		string theText = aValue.ToString("F2");
+		return theText == "-0.00" ? "0.00" : theText;
 	}
 
 	static void Print (string aLine)

@@ -1,7 +1,7 @@
 // Stands in for the Unity engine's physics: axis-aligned box, sphere and character colliders,
-// rigidbodies stepped once a frame, pushing out of static colliders, sphere overlaps, raycasts and
-// trigger enter messages. Leaves out rotation in bounds, collisions between moving bodies, friction,
-// joints and collision messages.
+// rigidbodies stepped once a frame, pushing out of static colliders, a character controller pushed
+// out of every solid collider, sphere overlaps, raycasts and trigger enter messages. Leaves out
+// rotation in bounds, collisions between rigidbodies, friction, joints and collision messages.
 using System;
 using System.Collections.Generic;
 
@@ -40,17 +40,12 @@ namespace UnityEngine
 			return new Vector3(Math.Clamp(aPosition.x, theMin.x, theMax.x), Math.Clamp(aPosition.y, theMin.y, theMax.y), Math.Clamp(aPosition.z, theMin.z, theMax.z));
 		}
 
-		internal bool IsStatic ()
-		{
-			return !isTrigger && !rigidbody;
-		}
-
-		internal Vector3 PushOut ()
+		internal Vector3 PushOut (bool aFromBodies)
 		{
 			Vector3 thePush = Vector3.zero;
 			foreach (Collider aOther in Host.All<Collider>())
 			{
-				if (aOther.gameObject == gameObject || !aOther.IsStatic())
+				if (aOther.gameObject == gameObject || aOther.isTrigger || (!aFromBodies && aOther.rigidbody))
 					continue;
 				Vector3 theMin = Min(), theMax = Max(), theOtherMin = aOther.Min(), theOtherMax = aOther.Max();
 				float[] theDepths = {
@@ -116,7 +111,7 @@ namespace UnityEngine
 		public void Move (Vector3 aMotion)
 		{
 			transform.position += aMotion;
-			grounded = PushOut().y > 0;
+			grounded = PushOut(true).y > 0;
 		}
 	}
 
@@ -152,7 +147,7 @@ namespace UnityEngine
 			Collider theCollider = GetComponent<Collider>();
 			if (!theCollider || theCollider.isTrigger)
 				return;
-			Vector3 thePush = theCollider.PushOut();
+			Vector3 thePush = theCollider.PushOut(false);
 			if (thePush.x * velocity.x < 0)
 				velocity.x = 0;
 			if (thePush.y * velocity.y < 0)

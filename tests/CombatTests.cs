@@ -55,12 +55,15 @@ public class MeleeAndKillTests
 		Play.More("1 melee");
 		Assert.True(theAnimation.IsPlaying("punchdash"));
 		Play.More("10", "1 melee", "12");
+		Assert.Equal(1, theEnemy.transform.position.x - Play.Player().position.x, 1);
 		Assert.Equal(2, Play.Count("hit-effect(Clone)"));
 		Assert.Equal(70, theEnemy.Health());
 		Assert.Equal(Play.blue, theEnemy.GetComponent<StyleColorChanger>().StyleColor());
 		Assert.NotEqual(Quaternion.identity, theEnemy.transform.rotation);
+		float thePlayerX = Play.Player().position.x;
 		Play.More("30");
-		Assert.Equal(15, Play.Find<PlayerGameLogic>().transform.position.x, 0);
+		Assert.InRange(Play.Player().position.x, thePlayerX, thePlayerX + 0.2f);
+		Assert.True(theEnemy.transform.position.x > Play.Player().position.x + 1.5f);
 		Assert.Equal(70, theEnemy.Health());
 
 		Actions().SetFightingStyle(FightingStyle.eLaser);

@@ -12,17 +12,18 @@ public class EnemyTests
 	public void SpawnerSpawnsOnceWhenThePlayerComesNear ()
 	{
 		Play.Lines("1");
+		Play.ShootTheFirstEnemyDead();
 		int theSpawners = Play.All<PlayerTriggeredSpawner>().Length;
 		string theOutput = Play.More("240 right");
-		Assert.Single(Play.All<EnemyHealthHandler>());
+		Assert.Empty(Play.All<EnemyHealthHandler>());
 		theOutput = Play.More("20 right");
 		Assert.Equal(theSpawners - 1, Play.All<PlayerTriggeredSpawner>().Length);
 		Assert.Equal(1, Play.Count("spawn-effect(Clone)"));
-		Assert.Equal(2, Play.All<EnemyHealthHandler>().Length);
-		Assert.Equal(3, theOutput.Substring(theOutput.LastIndexOf("player (")).Split("| shotgun-enemy(Clone) (").Length);
+		Assert.Single(Play.All<EnemyHealthHandler>());
+		Assert.Equal(2, theOutput.Substring(theOutput.LastIndexOf("player (")).Split("| shotgun-enemy(Clone) (").Length);
 		Play.More("40 right");
 		Assert.Equal(theSpawners - 1, Play.All<PlayerTriggeredSpawner>().Length);
-		Assert.Equal(2, Play.All<EnemyHealthHandler>().Length);
+		Assert.Single(Play.All<EnemyHealthHandler>());
 	}
 
 	[Fact]

@@ -44,6 +44,11 @@ public static class Play
 		return Find<PlayerGameLogic>().transform;
 	}
 
+	public static void ShootTheFirstEnemyDead ()
+	{
+		More("1 aim 600 215", "20", "1 fire", "30", "1 fire", "25");
+	}
+
 	public static void Kill (FightingStyle aStyle)
 	{
 		PlayerGameLogic theLogic = Find<PlayerGameLogic>();

@@ -106,6 +106,7 @@ public class PlayerTests
 	public void CameraFollowsThePlayerAboveTheGround ()
 	{
 		Play.Lines("1");
+		Play.ShootTheFirstEnemyDead();
 		Transform theCamera = Camera.main.transform;
 		theCamera.position = new Vector3(0, 0, -30);
 		Play.More("20 right");
