@@ -74,8 +74,8 @@ public class MeleeAndKillTests
 	[Fact]
 	public void KillsScoreAndSwitchTheStyle ()
 	{
-		Play.Lines("1 aim 600 215", "20", "1 fire", "30");
-		string theOutput = Play.More("1 fire", "25");
+		Play.Lines("1");
+		string theOutput = Play.ShootTheFirstEnemyDead();
 		Assert.Empty(Play.All<EnemyHealthHandler>());
 		Assert.Equal(Play.orange, Play.Find<MaterialsColorChanger>().changedRenderers[0].material.color);
 		theOutput += Play.More("30");

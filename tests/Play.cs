@@ -44,9 +44,9 @@ public static class Play
 		return Find<PlayerGameLogic>().transform;
 	}
 
-	public static void ShootTheFirstEnemyDead ()
+	public static string ShootTheFirstEnemyDead ()
 	{
-		More("1 aim 600 215", "20", "1 fire", "30", "1 fire", "25");
+		return More("1 aim 600 215", "20", "1 fire", "30", "1 fire", "25");
 	}
 
 	public static void Kill (FightingStyle aStyle)
