@@ -17,8 +17,8 @@ public class PlayerTriggeredSpawner : MonoBehaviour {
 		Collider[] objsInRadius = Physics.OverlapSphere(transform.position, detectionRadius);
 		foreach (Collider c in objsInRadius) {
 			PlayerGameLogic logic = (PlayerGameLogic) c.GetComponent(typeof(PlayerGameLogic));
-			// The break matters only for this loop, since Spawn destroys the object at the end of
-			// the frame.
+			// The break matters only for this loop, since Spawn disables the spawner until it is
+			// destroyed at the end of the frame.
 			if ((bool) logic) {
 				Spawn();
 				break;
@@ -30,6 +30,7 @@ public class PlayerTriggeredSpawner : MonoBehaviour {
 		Instantiate(spawnEffects, transform.position, Quaternion.identity);
 		Instantiate(spawnedObject, transform.position, Quaternion.identity);
 		Destroy(gameObject);
+		enabled = false;
 	}
 
 	public virtual void Main() {

@@ -89,7 +89,7 @@ namespace UnityEngine
 		static void SendAll (string aName)
 		{
 			foreach (MonoBehaviour aBehaviour in All<MonoBehaviour>())
-				if (aBehaviour.started)
+				if (aBehaviour.started && aBehaviour.enabled)
 					Send(aBehaviour, aName, null);
 		}
 

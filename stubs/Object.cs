@@ -207,6 +207,7 @@ namespace UnityEngine
 	public class MonoBehaviour : Component
 	{
 		internal bool started;
+		public bool enabled = true;
 
 		internal override void Cloned ()
 		{

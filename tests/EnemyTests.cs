@@ -16,7 +16,12 @@ public class EnemyTests
 		int theSpawners = Play.All<PlayerTriggeredSpawner>().Length;
 		string theOutput = Play.More("240 right");
 		Assert.Empty(Play.All<EnemyHealthHandler>());
-		theOutput = Play.More("20 right");
+		PlayerTriggeredSpawner theSpawner = Play.All<PlayerTriggeredSpawner>()[0];
+		while (theSpawner)
+		{
+			theSpawner.FixedUpdate();
+			theOutput = Play.More("1 right");
+		}
 		Assert.Equal(theSpawners - 1, Play.All<PlayerTriggeredSpawner>().Length);
 		Assert.Equal(1, Play.Count("spawn-effect(Clone)"));
 		Assert.Single(Play.All<EnemyHealthHandler>());
