@@ -5,6 +5,9 @@ using System.Collections;
 public class Knockable : MonoBehaviour
 {
 	bool isGettingUp;
+	bool isKnocked;
+	bool usedGravity;
+	int knockNumber;
 	
 	/// <summary>
 	/// Enables physics, pushes away from aPos and spins randomly, then restores upright after
@@ -17,8 +20,13 @@ public class Knockable : MonoBehaviour
 			float theGetUpTime = 0.2f;
 			float theTotalKnockTime = aKnockSecs + theGetUpTime;
 			
-			// Only gravity is restored afterwards. The body stays non-kinematic.
-			bool theUsedGravity = rigidbody.useGravity;
+			// Only gravity is restored afterwards, as it was before the first of overlapping
+			// knockbacks; only the latest one gets up. The body stays non-kinematic.
+			if (!isKnocked)
+				usedGravity = rigidbody.useGravity;
+			isKnocked = true;
+			isGettingUp = false;
+			int theKnock = ++knockNumber;
 			
 			rigidbody.useGravity = true;
 			rigidbody.isKinematic = false;
@@ -31,18 +39,23 @@ public class Knockable : MonoBehaviour
 			SendMessage("KnockbackStarted");
 			
 			yield return new WaitForSeconds(aKnockSecs);
+			if (theKnock != knockNumber)
+				yield break;
 			
 			// During the get-up window Update slerps rotation toward identity before it is
 			// snapped.
 			isGettingUp = true;
 			
 			yield return new WaitForSeconds(theGetUpTime);
+			if (theKnock != knockNumber)
+				yield break;
 			
 			isGettingUp = false;
+			isKnocked = false;
 
 			SendMessage("KnockbackDone");
 			
-			rigidbody.useGravity = theUsedGravity;
+			rigidbody.useGravity = usedGravity;
 			rigidbody.angularVelocity = Vector3.zero;
 			rigidbody.freezeRotation = true;
 			// Snap upright in case the slerp has not reached identity.
