@@ -88,7 +88,7 @@ public class EnemyGroundMovement : MonoBehaviour
 
 	  if (Mathf.Abs(dist.x) > minXDist) {
 		// distFlat has y and z at zero, so force is purely horizontal at moveForce.
-		Vector3 goalspeedVec = new Vector3(distFlat.x, distFlat.y, distFlat.z) * moveForce;
+		Vector3 goalspeedVec = distFlat * moveForce;
 		rigidbody.AddForce(goalspeedVec);
 
 		isRunning = true;

@@ -18,7 +18,6 @@ public class Knockable : MonoBehaviour
 		if (rigidbody)
 		{
 			float theGetUpTime = 0.2f;
-			float theTotalKnockTime = aKnockSecs + theGetUpTime;
 			
 			// Only gravity is restored afterwards, as it was before the first of overlapping
 			// knockbacks; only the latest one gets up. The body stays non-kinematic.

@@ -50,7 +50,6 @@ public class PlayerMovementController : MonoBehaviour {
 	}
 
 	public virtual void Update() {
-		PlayerMovementController self_ = this;
 		if (Input.GetKeyDown(KeyCode.Escape)) {
 			Application.Quit();
 		}
@@ -60,10 +59,10 @@ public class PlayerMovementController : MonoBehaviour {
 		}
 		// While dashing, move and look input are ignored until EndDash clears the flag.
 		if (isDashing) {
-			self_.DashUpdate();
+			DashUpdate();
 		} else {
-			self_.HandleMoveInput();
-			self_.HandleLookInput();
+			HandleMoveInput();
+			HandleLookInput();
 		}
 		// Pin z to 0 every frame so CharacterController collisions cannot push the player off the
 		// play plane.

@@ -19,7 +19,7 @@ public class PlayerTriggeredSpawner : MonoBehaviour {
 			PlayerGameLogic logic = (PlayerGameLogic) c.GetComponent(typeof(PlayerGameLogic));
 			// The break matters only for this loop, since Spawn disables the spawner until it is
 			// destroyed at the end of the frame.
-			if ((bool) logic) {
+			if (logic) {
 				Spawn();
 				break;
 			}

@@ -33,7 +33,7 @@ public class Projectile : MonoBehaviour {
 	public virtual void OnTriggerEnter(Collider aCollider) {
 		Damageable dmg = (Damageable) aCollider.gameObject.GetComponent(typeof(Damageable));
 		// Damage is skipped for the same team, including eNone against eNone.
-		if ((bool) dmg && dmg.team != team) {
+		if (dmg && dmg.team != team) {
 			dmg.TakeDamage(damage, aCollider.ClosestPointOnBounds(transform.position));
 			if (dieOnEnemyHit) {
 				Destroy(gameObject);
@@ -42,13 +42,13 @@ public class Projectile : MonoBehaviour {
 			// frame.
 			if (knockback > 0) {
 				Knockable knockable = (Knockable) aCollider.gameObject.GetComponent(typeof(Knockable));
-				if ((bool) knockable) {
+				if (knockable) {
 					knockable.StartCoroutine_Auto(knockable.KnockbackFromPos(transform.position, knockback, knockdownTime));
 				}
 			}
 		}
 		// Terrain is checked separately, so one collider may count as both enemy and ground.
-		if (dieOnGroundHit && (bool) (IsTerrain) aCollider.gameObject.GetComponent(typeof(IsTerrain))) {
+		if (dieOnGroundHit && aCollider.gameObject.GetComponent(typeof(IsTerrain))) {
 			Destroy(gameObject);
 		}
 	}

@@ -42,7 +42,7 @@ public class ProjectileLauncher : MonoBehaviour {
 			// Speed is the same at any distance; if aPos equals the muzzle, normalized gives zero
 			// and the shot stays put.
 			p.rigidbody.velocity = (aPos - shootingTransform.position).normalized * projectileSpeed;
-			if ((bool) shootingEffects) {
+			if (shootingEffects) {
 				GameObject fx = (GameObject) Instantiate(shootingEffects, effectsTransform.position, effectsTransform.rotation);
 				// Parented so the muzzle effect follows the launcher.
 				fx.transform.parent = effectsTransform;

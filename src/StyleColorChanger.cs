@@ -20,22 +20,20 @@ public class StyleColorChanger : MonoBehaviour {
 	}
 
 	public virtual void Start() {
-		StyleColorChanger self_ = this;
-		self_.SetStyle(defaultStyle);
+		SetStyle(defaultStyle);
 	}
 
 	public virtual void HitByStyle(FightingStyle aStyle) {
-		StyleColorChanger self_ = this;
 		// A neutral object takes the hitting style; after that, every hit toggles between eShotty
 		// and eLaser whatever aStyle is.
 		if (style == FightingStyle.eNone) {
-			self_.SetStyle(aStyle);
+			SetStyle(aStyle);
 		} else {
 			if (style == FightingStyle.eShotty) {
-				self_.SetStyle(FightingStyle.eLaser);
+				SetStyle(FightingStyle.eLaser);
 			} else {
 				if (style == FightingStyle.eLaser) {
-					self_.SetStyle(FightingStyle.eShotty);
+					SetStyle(FightingStyle.eShotty);
 				} else {
 					// Reached only if style holds a value outside the three known ones.
 					Debug.Log(RuntimeServices.op_Addition("WARNING: unhandled fighting style: ", aStyle));
@@ -45,8 +43,7 @@ public class StyleColorChanger : MonoBehaviour {
 	}
 
 	private void SetStyle(FightingStyle aStyle) {
-		StyleColorChanger self_ = this;
-		int matInt = self_.IndexForFightingStyle(aStyle);
+		int matInt = IndexForFightingStyle(aStyle);
 		// styleColorMaterials must hold at least three entries, in eNone, eShotty, eLaser order.
 		colorChangingObject.renderer.material = styleColorMaterials[matInt];
 		styleColor = styleColorMaterials[matInt].color;
