@@ -28,7 +28,7 @@ public class PlayerHealthHandler : MonoBehaviour
 		Vector3 thePos = transform.position;
 		thePos.y = thePos.y + 1;
 		Instantiate(deathEffects, thePos, Quaternion.identity);
-		((PlayerGameLogic)(gameObject.GetComponent(typeof(PlayerGameLogic)))).StartCoroutine_Auto(((PlayerGameLogic)(gameObject.GetComponent(typeof(PlayerGameLogic)))).OnDeath());
+		((PlayerGameLogic)(gameObject.GetComponent(typeof(PlayerGameLogic)))).StartCoroutine(((PlayerGameLogic)(gameObject.GetComponent(typeof(PlayerGameLogic)))).OnDeath());
 		transform.localScale = Vector3.zero;
 	}
 	

@@ -102,7 +102,7 @@ public class PlayerMovementController : MonoBehaviour {
 		if (IsGrounded()) {
 			if (Input.GetKey(KeyCode.Space) || Input.GetAxisRaw("Vertical") > 0) {
 				airYSpeed = jumpSpeed;
-				playerAnims.StartCoroutine_Auto(playerAnims.DidJump());
+				playerAnims.StartCoroutine(playerAnims.DidJump());
 			}
 		} else {
 			playerAnims.isFalling = true;

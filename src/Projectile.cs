@@ -43,7 +43,7 @@ public class Projectile : MonoBehaviour {
 			if (knockback > 0) {
 				Knockable knockable = (Knockable) aCollider.gameObject.GetComponent(typeof(Knockable));
 				if (knockable) {
-					knockable.StartCoroutine_Auto(knockable.KnockbackFromPos(transform.position, knockback, knockdownTime));
+					knockable.StartCoroutine(knockable.KnockbackFromPos(transform.position, knockback, knockdownTime));
 				}
 			}
 		}

@@ -26,7 +26,7 @@ public class SelfDestructor : MonoBehaviour {
 		if (shrinkTime > lifeSeconds) {
 			shrinkTime = lifeSeconds;
 		}
-		StartCoroutine_Auto(SelfDestruct());
+		StartCoroutine(SelfDestruct());
 	}
 
 	public virtual void Update() {

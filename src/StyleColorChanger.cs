@@ -57,7 +57,7 @@ public class StyleColorChanger : MonoBehaviour {
 	public virtual void OnDeath() {
 		// Passes the final style to the player's logic as a coroutine on that object, so it keeps
 		// running after this one is destroyed.
-		GameManager.Singleton().PlayerLogic().StartCoroutine_Auto(GameManager.Singleton().PlayerLogic().StyleColorChangerDied(style));
+		GameManager.Singleton().PlayerLogic().StartCoroutine(GameManager.Singleton().PlayerLogic().StyleColorChangerDied(style));
 	}
 
 	private int IndexForFightingStyle(FightingStyle aStyle) {

@@ -221,11 +221,6 @@ namespace UnityEngine
 			Host.coroutines.Add(theCoroutine);
 			return theCoroutine;
 		}
-
-		public Coroutine StartCoroutine_Auto (IEnumerator aRoutine)
-		{
-			return StartCoroutine(aRoutine);
-		}
 	}
 
 	public class WaitForSeconds
