@@ -1,7 +1,5 @@
 using UnityEngine;
 using System;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
 
 /// <summary>
 /// Marker only: GroundFollowCam holds its height above a raycast hit only when the collider carries

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -36,7 +35,7 @@ public class StyleColorChanger : MonoBehaviour {
 					SetStyle(FightingStyle.eShotty);
 				} else {
 					// Reached only if style holds a value outside the three known ones.
-					Debug.Log(RuntimeServices.op_Addition("WARNING: unhandled fighting style: ", aStyle));
+					Debug.Log("WARNING: unhandled fighting style: " + aStyle);
 				}
 			}
 		}
@@ -72,7 +71,7 @@ public class StyleColorChanger : MonoBehaviour {
 					index = 2;
 				} else {
 					// Unknown styles fall back to index 0, the eNone material.
-					Debug.Log(RuntimeServices.op_Addition("WARNING: unhandled fighting style: ", aStyle));
+					Debug.Log("WARNING: unhandled fighting style: " + aStyle);
 				}
 			}
 		}
