@@ -126,8 +126,7 @@ public class PlayerMovementController : MonoBehaviour {
 		lookPos = Camera.main.ScreenToWorldPoint(mousePos);
 		Vector3 relativeMouse = lookPos - playerChest;
 		float angleInRad = Mathf.Atan2(relativeMouse.y, relativeMouse.x);
-		// Radians to degrees; 57.29578 is 180/π.
-		float angleInDegrees = 57.29578f * angleInRad;
+		float angleInDegrees = Mathf.Rad2Deg * angleInRad;
 		playerAnims.SetLookDegreesAngle(angleInDegrees);
 		float rotateSpeed = 10f;
 		Vector3 lookDir = default(Vector3);
