@@ -22,10 +22,10 @@ public class PlayerAnimation : MonoBehaviour
 	public string fallAnimName;
 	public string deadAnimName;
 	private string legMixRoot = "Armature/root/";
-	private string[] legMixBones = (new [] {"hip-L","hip-R"});
+	private string[] legMixBones = new [] {"hip-L","hip-R"};
 	private string lookMixRoot = "Armature/root/";
-	private string[] nonRecursiveLookMixBones = (new [] {"spine","spine/spine_001","spine/spine_001/spine_002","spine/spine_001/spine_002/spine_003","spine/spine_001/spine_002/spine_003/head"});
-	private string[] recursiveLookMixBones = (new [] {"spine/spine_001/spine_002/spine_003/shoulder-L","spine/spine_001/spine_002/spine_003/shoulder-R"});
+	private string[] nonRecursiveLookMixBones = new [] {"spine","spine/spine_001","spine/spine_001/spine_002","spine/spine_001/spine_002/spine_003","spine/spine_001/spine_002/spine_003/head"};
+	private string[] recursiveLookMixBones = new [] {"spine/spine_001/spine_002/spine_003/shoulder-L","spine/spine_001/spine_002/spine_003/shoulder-R"};
 	private string mulletRoot = "Armature/root/spine/spine_001/spine_002/spine_003/head/head_001/mullet";
 	private Animation playerAnim;
 	private bool isJumping;
@@ -170,13 +170,14 @@ public class PlayerAnimation : MonoBehaviour
 	/// </summary>
 	public virtual void SetLookDegreesAngle (float aAngle)
 	{
-		// Wraps the angle into 0..360; 360 itself is kept and treated as looking up, weighted
-		// fully forward.
-		for (; aAngle > 360; aAngle -= 360)
+		// Wraps the angle into 0..360; 360 itself is kept and, like 0, weighted fully forward.
+		while (aAngle > 360)
 		{
+			aAngle -= 360;
 		}
-		for (; aAngle < 0; aAngle += 360)
+		while (aAngle < 0)
 		{
+			aAngle += 360;
 		}
 		float forwardWeight = 0;
 		float upWeight = 0;

@@ -16,9 +16,9 @@ public class PlayerGameLogic : MonoBehaviour
 	
 	public virtual void Start ()
 	{
-		actionController = ((PlayerActionController)(gameObject.GetComponent(typeof(PlayerActionController))));
-		damageable = ((Damageable)(gameObject.GetComponent(typeof(Damageable))));
-		textSpawner = ((TextSpawner)(gameObject.GetComponent(typeof(TextSpawner))));
+		actionController = (PlayerActionController) gameObject.GetComponent(typeof(PlayerActionController));
+		damageable = (Damageable) gameObject.GetComponent(typeof(Damageable));
+		textSpawner = (TextSpawner) gameObject.GetComponent(typeof(TextSpawner));
 		GameManager.Singleton().SetPlayer(this);
 	}
 	

@@ -11,7 +11,7 @@ public class PlayerHUD : MonoBehaviour
 	
 	public virtual void Start ()
 	{
-		damageable = ((Damageable)(gameObject.GetComponent(typeof(Damageable))));
+		damageable = (Damageable) gameObject.GetComponent(typeof(Damageable));
 	}
 	
 	public virtual void OnGUI ()
@@ -21,7 +21,7 @@ public class PlayerHUD : MonoBehaviour
 		if (GameManager.Singleton().GameIsOver())
 		{
 			GUILayout.BeginArea(new Rect(0, 0, Screen.width, Screen.height));
-			GUILayout.BeginVertical(new GUILayoutOption[] {});
+			GUILayout.BeginVertical();
 			GUILayout.FlexibleSpace();
 			if (GameManager.Singleton().GotHighScore())
 			{
@@ -33,7 +33,7 @@ public class PlayerHUD : MonoBehaviour
 				GUILayout.Label("YOUR SCORE: " + GameManager.Singleton().LastScore());
 				GUILayout.Label("HIGH SCORE: " + GameManager.Singleton().HighScore());
 			}
-			GUILayout.BeginHorizontal(new GUILayoutOption[] {});
+			GUILayout.BeginHorizontal();
 			GUILayout.FlexibleSpace();
 			if (GUILayout.Button("Try Again"))
 			{
@@ -55,25 +55,23 @@ public class PlayerHUD : MonoBehaviour
 			if (theLogic)
 			{
 				string theHealthString = " health:";
-				int health = 0;
 				// Draws one O per current health point and one underscore per missing point.
 				// Example: health 2 of 5 gives " health:OO___".
-				for (; health < damageable.Health(); health++)
+				for (int i = 0; i < damageable.Health(); i++)
 				{
 					theHealthString = theHealthString + "O";
 				}
 				int theInvertHealth = damageable.MaxHealth() - damageable.Health();
-				health = 0;
-				for (; health < theInvertHealth; health++)
+				for (int i = 0; i < theInvertHealth; i++)
 				{
 					theHealthString = theHealthString + "_";
 				}
 				GUILayout.BeginArea(new Rect(0, 0, Screen.width, Screen.height));
-				GUILayout.BeginVertical(new GUILayoutOption[] {});
+				GUILayout.BeginVertical();
 				GUILayout.Label(string.Empty);
 				GUILayout.Label("SCORE:" + theLogic.Score());
 				GUILayout.FlexibleSpace();
-				GUILayout.BeginHorizontal(new GUILayoutOption[] {});
+				GUILayout.BeginHorizontal();
 				GUILayout.Label(theHealthString);
 				GUILayout.FlexibleSpace();
 				GUILayout.Label(theLogic.ComboString());

@@ -13,8 +13,8 @@ public class PlayerHealthHandler : MonoBehaviour
 	
 	public virtual void Start ()
 	{
-		damageable = ((Damageable)(gameObject.GetComponent(typeof(Damageable))));
-		textSpawner = ((TextSpawner)(gameObject.GetComponent(typeof(TextSpawner))));
+		damageable = (Damageable) gameObject.GetComponent(typeof(Damageable));
+		textSpawner = (TextSpawner) gameObject.GetComponent(typeof(TextSpawner));
 	}
 	
 	/// <summary>
@@ -28,7 +28,8 @@ public class PlayerHealthHandler : MonoBehaviour
 		Vector3 thePos = transform.position;
 		thePos.y = thePos.y + 1;
 		Instantiate(deathEffects, thePos, Quaternion.identity);
-		((PlayerGameLogic)(gameObject.GetComponent(typeof(PlayerGameLogic)))).StartCoroutine(((PlayerGameLogic)(gameObject.GetComponent(typeof(PlayerGameLogic)))).OnDeath());
+		PlayerGameLogic theLogic = (PlayerGameLogic) gameObject.GetComponent(typeof(PlayerGameLogic));
+		theLogic.StartCoroutine(theLogic.OnDeath());
 		transform.localScale = Vector3.zero;
 	}
 	
