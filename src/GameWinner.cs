@@ -12,8 +12,8 @@ public class GameWinner : MonoBehaviour
 	  PlayerGameLogic player = aCollider.GetComponent(typeof(PlayerGameLogic)) as PlayerGameLogic;
 	  if (player) {
 		// player wins!
-	  TextSpawner deathText = aCollider.GetComponent(typeof(TextSpawner)) as TextSpawner;
-	  deathText.DisplayText("victory!");
+		TextSpawner textSpawner = aCollider.GetComponent(typeof(TextSpawner)) as TextSpawner;
+		textSpawner.DisplayText("victory!");
 
 		// Winning reuses the player's death sequence, started on the player so it outlives this
 		// trigger.

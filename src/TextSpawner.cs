@@ -21,9 +21,9 @@ public class TextSpawner : MonoBehaviour
 		position.y = position.y + yOffset;
 		// Each call spawns a new clone at identity rotation, so the label ignores this object's
 		// rotation.
-		GameObject gameObject = (GameObject)Instantiate(textMeshObject, position, Quaternion.identity);
-		((TextMesh)gameObject.GetComponent(typeof(TextMesh))).text = aString;
-		gameObject.renderer.material.color = aColor;
+		GameObject textObject = (GameObject)Instantiate(textMeshObject, position, Quaternion.identity);
+		((TextMesh)textObject.GetComponent(typeof(TextMesh))).text = aString;
+		textObject.renderer.material.color = aColor;
 	}
 
 	public virtual void Main()
