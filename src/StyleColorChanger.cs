@@ -56,7 +56,8 @@ public class StyleColorChanger : MonoBehaviour {
 	public virtual void OnDeath() {
 		// Passes the final style to the player's logic as a coroutine on that object, so it keeps
 		// running after this one is destroyed.
-		GameManager.Singleton().PlayerLogic().StartCoroutine(GameManager.Singleton().PlayerLogic().StyleColorChangerDied(style));
+		PlayerGameLogic theLogic = GameManager.Singleton().PlayerLogic();
+		theLogic.StartCoroutine(theLogic.StyleColorChangerDied(style));
 	}
 
 	private int IndexForFightingStyle(FightingStyle aStyle) {
